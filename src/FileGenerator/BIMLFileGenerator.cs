@@ -31,6 +31,7 @@ namespace FileGenerator
         public string NormalizeRow(string sample,char [] splitor=null)
         {
             var arrayInfo = sample.Split(splitor??new char[] { '|' });
+            if (arrayInfo.Length < 4) return string.Empty;
             StringBuilder templatepath = new StringBuilder();
             if (arrayInfo[0].StartsWith("NZ") &&
               arrayInfo[2].StartsWith("NZ"))

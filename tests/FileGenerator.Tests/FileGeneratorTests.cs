@@ -12,7 +12,7 @@ namespace FileGenerator.Tests
             var dir = Directory.CreateTempSubdirectory().FullName;
             var config = Path.Combine(dir, "Config.txt");
             var output = Path.Combine(dir, "Output.txt");
-            File.WriteAllLines(config, new[] { "NZ_DW|ADMIN.CUSTOMER|SQL_STAGE|dbo.Customer", "SQL_STAGE|dbo.Orders|NZ_DW|ADMIN.ORDERS" });
+            File.WriteAllLines(config, new[] { "NZ_DW|ADMIN.CUSTOMER|SQL_STAGE|dbo.Customer", "", "SQL_STAGE|dbo.Orders|NZ_DW|ADMIN.ORDERS" });
 
             typeof(BIMLFileGenerator).Assembly.EntryPoint.Invoke(null, new object[] { new[] { config, output } });
 
@@ -46,6 +46,7 @@ namespace FileGenerator.Tests
             }
 
             Assert.Equal(string.Empty, generator.NormalizeRow("ORA|src|SQLB|dest"));
+            Assert.Equal(string.Empty, generator.NormalizeRow("NZA|src|SQLB"));
 
             var split = generator.NormalizeRow("NZA;src;SQLB;dest", new[] { ';' });
             Assert.Contains("Connection=\"NZA\"", split);
