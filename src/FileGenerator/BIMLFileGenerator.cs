@@ -32,28 +32,28 @@ namespace FileGenerator
         {
             var arrayInfo = sample.Split(splitor??new char[] { '|' });
             if (arrayInfo.Length < 4) return string.Empty;
-            StringBuilder templatepath = new StringBuilder();
+            StringBuilder template = new StringBuilder();
             if (arrayInfo[0].StartsWith("NZ") &&
               arrayInfo[2].StartsWith("NZ"))
             {
-                templatepath.Append(this.templateNZtoNZ);
+                template.Append(this.templateNZtoNZ);
             }
             if (arrayInfo[0].StartsWith("NZ") &&
                arrayInfo[2].StartsWith("SQL"))
             {
-                templatepath.Append(this.templateNZtoSql);
+                template.Append(this.templateNZtoSql);
             }
             if (arrayInfo[0].StartsWith("SQL") &&
                 arrayInfo[2].StartsWith("NZ"))
             {
-                templatepath.Append(this.templateSqltoNZ);
+                template.Append(this.templateSqltoNZ);
             }
             if (arrayInfo[0].StartsWith("SQL") &&
                 arrayInfo[2].StartsWith("SQL"))
             {
-                templatepath.Append(this.templateSqltoSql);
+                template.Append(this.templateSqltoSql);
             }
-            return templatepath.Replace("@srcconn", arrayInfo[0])
+            return template.Replace("@srcconn", arrayInfo[0])
                        .Replace("@srctablename", arrayInfo[1])
                        .Replace("@destconn", arrayInfo[2])
                        .Replace("@desttablename", arrayInfo[3]).ToString();
