@@ -40,13 +40,13 @@ namespace FileGenerator
                 return dt;
             }
         }
-        public string GetData(string cmdTest, string connStr)
+        public string GetData(string cmdText, string connStr)
         {
             DataTable dt = new DataTable();
             using (SqlConnection cnn = new SqlConnection(connStr))
             {
                 cnn.Open();
-                SqlCommand cmd = new SqlCommand(cmdTest, cnn);
+                SqlCommand cmd = new SqlCommand(cmdText, cnn);
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 da.Fill(dt);
             }
